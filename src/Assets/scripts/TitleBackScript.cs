@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class TitleBackScript : MonoBehaviour
+{
+
+    public void OnClick()
+    {
+        SceneManager.LoadScene("scene1");
+    }
+}
