@@ -204,6 +204,31 @@ public class GameTests
     }
 
     [Fact]
+    public void BothSidesWalkFightAndDie()
+    {
+        Load("kinokostage1");
+        PlaceBoth(1, 1);
+        GameObject kinoko = Tagged("Kinoko")[0], takenoko = Tagged("Takenoko")[0];
+        Game.Find<StartButton>("StartButton").OnClick();
+        Host.Frame();
+        Assert.True(kinoko.GetComponent<Animator>().GetBool("speed") && takenoko.GetComponent<Animator>().GetBool("speed"));
+        Assert.True(kinoko.transform.position.z > -3 && takenoko.transform.position.z < 3);
+        CharaStatus kinokoStatus = kinoko.GetComponent<CharaStatus>(), takenokoStatus = takenoko.GetComponent<CharaStatus>();
+        for (int i = 0; i < 200 && takenokoStatus.HP == 100; i++)
+        {
+            Host.Frame();
+        }
+        Assert.True(kinoko.GetComponent<Animator>().GetBool("attack") && takenoko.GetComponent<Animator>().GetBool("attack"));
+        Assert.Equal(80, takenokoStatus.HP);
+        Assert.Equal(80, kinokoStatus.HP);
+        Frames(200);
+        Assert.True(kinoko.GetComponent<Animator>().GetBool("death") && takenoko.GetComponent<Animator>().GetBool("death"));
+        Assert.Empty(Tagged("Kinoko").Concat(Tagged("Takenoko")));
+        Assert.Equal(1, GameResultController.DestroyedKinokosNumber);
+        Assert.Equal(1, GameResultController.DestroyedTakenosNumber);
+    }
+
+    [Fact]
     public void FallBelowStageKillsCharacter()
     {
         Load("kinokostage1");
@@ -217,6 +242,18 @@ public class GameTests
         Assert.Equal("たけのこ勝利！", Game.ResultText.text);
         Frames(5);
         Assert.Empty(Tagged("Kinoko"));
+    }
+
+    [Theory]
+    [InlineData(2, 1, "きのこ勝利！")]
+    [InlineData(1, 2, "たけのこ勝利！")]
+    public void LargerSideWins(int kinokos, int takenokos, string result)
+    {
+        Load("kinokostage1");
+        PlaceBoth(kinokos, takenokos);
+        Game.Find<StartButton>("StartButton").OnClick();
+        Frames(300);
+        Assert.Equal(result, Game.ResultText.text);
     }
 
     static int Arrows()
@@ -278,6 +315,11 @@ public class GameTests
         Load("takenokostage3");
         Game.Find<GameResultController>("StartButton").NextStage();
         Assert.Equal("takenokostage4", Loaded());
+        PlaceBoth(0, 1);
+        Game.Find<StartButton>("StartButton").OnClick();
+        Frames(2);
+        Assert.Equal("たけのこ勝利！", Game.ResultText.text);
+        Assert.False(Game.ResultText.gameObject.activeSelf);
     }
 
     [Fact]

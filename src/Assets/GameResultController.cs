@@ -47,7 +47,7 @@ public class GameResultController : MonoBehaviour
                 ResultText.text = "きのこ勝利！";
             }
 
-            if (SceneManager.GetActiveScene().name == "stage4kinoko" || SceneManager.GetActiveScene().name == "stage4takenoko")
+            if (SceneManager.GetActiveScene().name == "kinokostage4" || SceneManager.GetActiveScene().name == "takenokostage4")
             {
                 ResultTextObject.SetActive(false);
             }

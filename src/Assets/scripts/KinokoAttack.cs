@@ -17,7 +17,7 @@ public class KinokoAttack : MonoBehaviour
 		// 各変数の初期化
 		kougeki = GetComponent<Animator> ();
         takenokostatus = GetComponent<CharaStatus>();
-        kenCollider = GameObject.Find("hit").GetComponent<BoxCollider>();
+        kenCollider = transform.Find("hit").GetComponent<BoxCollider>();
 	}
 
 	private void OnCollisionStay(Collision col)

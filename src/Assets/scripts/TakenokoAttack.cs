@@ -19,7 +19,7 @@ public class TakenokoAttack : MonoBehaviour
 		kougeki = GetComponent<Animator> ();
         kinokostatus = GetComponent<CharaStatus>();
 
-       kenCollider = GameObject.Find("hit").GetComponent<BoxCollider>();
+       kenCollider = transform.Find("hit").GetComponent<BoxCollider>();
 	}
 
 	private void OnCollisionStay(Collision col)
