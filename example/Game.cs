@@ -10,7 +10,7 @@ using UnityEngine.UI;
 public static class Game
 {
     // キャラクターのレイヤー
-    public const int CharaLayer = 8;
+    const int CharaLayer = 8;
 
     // プレハブ (シーンの外)
     public static GameObject Kinoko, Takenoko, KinokoArcher, TakenokoArcher;
@@ -94,16 +94,10 @@ public static class Game
         return GameObject.Find(name).GetComponent<T>();
     }
 
-    // パレットのトグルを一つ選ぶ (ToggleGroup の役)
-    public static void Pick(string toggle)
-    {
-        palette.ForEach(t => t.isOn = t.name == toggle);
-    }
-
-    // トグルを選び、フィールドの点を左クリックする
+    // パレットのトグルを一つだけ選び (ToggleGroup の役)、フィールドの点を左クリックする
     public static void Place(string toggle, float x, float z)
     {
-        Pick(toggle);
+        palette.ForEach(t => t.isOn = t.name == toggle);
         Mouse(0, new Vector3(x, 0, z), new Vector3(x, 0, z));
         Console.WriteLine(Find<Text>("CostText").text);
     }
