@@ -208,6 +208,7 @@ public static class Game
         box.size = new Vector3(1, 1, 0.5f);
         box.isTrigger = true;
         box.enabled = false;
+        hit.AddComponent<Swing>();
         return chara;
     }
 
@@ -236,5 +237,17 @@ public static class Game
             typeof(T).GetField((string)values[i], BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, values[i + 1]);
         }
         return target;
+    }
+}
+
+// 攻撃アニメーションの役: attack の間、剣 (hit) を 0.2 秒ごとに振り上げ、振り下ろす
+public class Swing : MonoBehaviour
+{
+    float time;
+
+    void FixedUpdate()
+    {
+        time = transform.parent.GetComponent<Animator>().GetBool("attack") ? time + Time.deltaTime : 0;
+        transform.localPosition = new Vector3(0, time % 0.4f < 0.2f ? 0 : 1.5f, 0.75f);
     }
 }

@@ -85,15 +85,16 @@ namespace UnityEngine
             return hitInfo.collider != null;
         }
 
-        // 1 ステップの接触。衝突のメッセージの中で有効になった当たり判定も同じステップのトリガーで見る
+        // 1 ステップの接触。今の当たり判定で組を決めてから、トリガー、衝突の順にメッセージを送る
         internal static void Step()
         {
-            triggers.RemoveWhere(p => !p.Item1.live || !p.Item2.live);
-            solids = Touch(solids, false);
-            triggers = Touch(triggers, true);
+            List<System.Action> messages = new List<System.Action>();
+            triggers = Touch(triggers, true, messages);
+            solids = Touch(solids, false, messages);
+            messages.ForEach(m => m());
         }
 
-        static HashSet<(BoxCollider, BoxCollider)> Touch(HashSet<(BoxCollider, BoxCollider)> before, bool trigger)
+        static HashSet<(BoxCollider, BoxCollider)> Touch(HashSet<(BoxCollider, BoxCollider)> before, bool trigger, List<System.Action> messages)
         {
             HashSet<(BoxCollider, BoxCollider)> now = new HashSet<(BoxCollider, BoxCollider)>();
             List<BoxCollider> all = Colliders();
@@ -111,14 +112,14 @@ namespace UnityEngine
                     bool begins = !before.Contains((a, b));
                     if (trigger && begins)
                     {
-                        Host.Send(a.gameObject, "OnTriggerEnter", b);
-                        Host.Send(b.gameObject, "OnTriggerEnter", a);
+                        messages.Add(() => Host.Send(a.gameObject, "OnTriggerEnter", b));
+                        messages.Add(() => Host.Send(b.gameObject, "OnTriggerEnter", a));
                     }
                     else if (!trigger)
                     {
                         string message = begins ? "OnCollisionEnter" : "OnCollisionStay";
-                        Host.Send(a.gameObject, message, new Collision { gameObject = b.gameObject });
-                        Host.Send(b.gameObject, message, new Collision { gameObject = a.gameObject });
+                        messages.Add(() => Host.Send(a.gameObject, message, new Collision { gameObject = b.gameObject }));
+                        messages.Add(() => Host.Send(b.gameObject, message, new Collision { gameObject = a.gameObject }));
                     }
                 }
             }

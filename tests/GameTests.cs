@@ -252,8 +252,14 @@ public class GameTests
         Load("kinokostage1");
         PlaceBoth(kinokos, takenokos);
         Game.Find<StartButton>("StartButton").OnClick();
+        // 相手がいなくなっても、残った側は例外を出さない
+        System.IO.TextWriter error = System.Console.Error;
+        System.IO.StringWriter log = new System.IO.StringWriter();
+        System.Console.SetError(log);
         Frames(300);
+        System.Console.SetError(error);
         Assert.Equal(result, Game.ResultText.text);
+        Assert.DoesNotContain("Exception", log.ToString());
     }
 
     static int Arrows()

@@ -39,8 +39,8 @@ public class KinokoAttack : MonoBehaviour
 		if(takenokostatus.HP <= 0){
             //攻撃しない
 			kougeki.SetBool("attack", false);
-		}
 
-        kenCollider.enabled = false;
+            kenCollider.enabled = false;
+		}
 	}
 }

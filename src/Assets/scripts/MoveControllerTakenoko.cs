@@ -34,6 +34,12 @@ public class MoveControllerTakenoko : MonoBehaviour
             searchTime = 0;
         }
         
+        //相手がいなければ止まる
+        if (nearObj == null)
+        {
+            return;
+        }
+
         //近いオブジェクトを向く
         transform.LookAt(nearObj.transform);
 

@@ -35,6 +35,13 @@ public class Movecontroller : MonoBehaviour
             searchTime = 0;
 
         }
+
+        //相手がいなければ止まる
+        if (nearObj == null)
+        {
+            return;
+        }
+
             //近い子タグのオブジェクトを向く
         transform.LookAt(nearObj.transform);
 

@@ -44,8 +44,8 @@ public class TakenokoAttack : MonoBehaviour
 		if(kinokostatus.HP <= 0){
             //攻撃しない
 			kougeki.SetBool("attack", false);
-		}
 
-        kenCollider.enabled = false;
+            kenCollider.enabled = false;
+		}
 	}
 }
