@@ -20,7 +20,7 @@ public class MoveControllerTakenoko : MonoBehaviour
     void Start()
     {
 
-        nearObj = serchTag(this.gameObject, "Kinoko");
+        nearObj = searchTag(this.gameObject, "Kinoko");
         status = GetComponent<CharaStatus>();
         walk = GetComponent<Animator>();
         _rigid = GetComponent<Rigidbody>();
@@ -30,7 +30,7 @@ public class MoveControllerTakenoko : MonoBehaviour
         searchTime += Time.deltaTime;
         if (searchTime >= 1)
         {
-            nearObj = serchTag(this.gameObject, "Kinoko");
+            nearObj = searchTag(this.gameObject, "Kinoko");
             searchTime = 0;
         }
         
@@ -57,7 +57,7 @@ public class MoveControllerTakenoko : MonoBehaviour
             walk.SetBool("speed", false);
         }
     }
-    GameObject serchTag(GameObject nowObj, string tagName)
+    GameObject searchTag(GameObject nowObj, string tagName)
     {
         //現在の距離
         float tmpDis = 0;

@@ -20,7 +20,7 @@ public class Movecontroller : MonoBehaviour
     void Start()
     {
         //子タグで探索
-        nearObj = serchTag(this.gameObject, "Takenoko");
+        nearObj = searchTag(this.gameObject, "Takenoko");
         status = GetComponent<CharaStatus>();
         walk=GetComponent<Animator>();
         _rigid = GetComponent<Rigidbody>();
@@ -31,7 +31,7 @@ public class Movecontroller : MonoBehaviour
 
         if (searchTime >= 1)
         {
-            nearObj = serchTag(this.gameObject, "Takenoko");
+            nearObj = searchTag(this.gameObject, "Takenoko");
             searchTime = 0;
 
         }
@@ -60,7 +60,7 @@ public class Movecontroller : MonoBehaviour
 			walk.SetBool ("speed", false);
         }
     }
-    GameObject serchTag(GameObject nowObj,string tagName)
+    GameObject searchTag(GameObject nowObj,string tagName)
 	{
         //現在の距離
 		float tmpDis = 0; 
