@@ -225,7 +225,7 @@ public class GameTests
         Assert.True(kinoko.GetComponent<Animator>().GetBool("death") && takenoko.GetComponent<Animator>().GetBool("death"));
         Assert.Empty(Tagged("Kinoko").Concat(Tagged("Takenoko")));
         Assert.Equal(1, GameResultController.DestroyedKinokosNumber);
-        Assert.Equal(1, GameResultController.DestroyedTakenosNumber);
+        Assert.Equal(1, GameResultController.DestroyedTakenokosNumber);
     }
 
     [Fact]

@@ -9,7 +9,7 @@ public class GameResultController : MonoBehaviour
     private GameObject[] TotalKinokos;
     private GameObject[] TotalTakenokos;
     public static int DestroyedKinokosNumber;
-    public static int DestroyedTakenosNumber;
+    public static int DestroyedTakenokosNumber;
     bool called = false;
     [SerializeField]
     GameObject ResultPanel;
@@ -24,7 +24,7 @@ public class GameResultController : MonoBehaviour
         TotalTakenokos = GameObject.FindGameObjectsWithTag("Takenoko");
         ResultText = ResultTextObject.GetComponent<Text>();
         DestroyedKinokosNumber = 0;
-        DestroyedTakenosNumber = 0;
+        DestroyedTakenokosNumber = 0;
     }
 
     // Update is called once per frame
@@ -39,7 +39,7 @@ public class GameResultController : MonoBehaviour
                 StartCoroutine("PanelActive");
                 ResultText.text = "たけのこ勝利！";
             }
-            else if (DestroyedTakenosNumber == TotalTakenokos.Length)
+            else if (DestroyedTakenokosNumber == TotalTakenokos.Length)
             {
 
                 called = true;
@@ -52,7 +52,7 @@ public class GameResultController : MonoBehaviour
                 ResultTextObject.SetActive(false);
             }
         }
-        Debug.Log("キノコ死亡数/総数" + DestroyedKinokosNumber + '/' + TotalKinokos.Length + "タケノコ死亡数/総数" + DestroyedTakenosNumber + '/' +  TotalTakenokos.Length);
+        Debug.Log("キノコ死亡数/総数" + DestroyedKinokosNumber + '/' + TotalKinokos.Length + "タケノコ死亡数/総数" + DestroyedTakenokosNumber + '/' +  TotalTakenokos.Length);
     }
 
     IEnumerator PanelActive()

@@ -31,7 +31,7 @@ public class TakenokoDestroy : MonoBehaviour
             Destroy(gameObject, 2f);
 
             //死んだたけのこの数
-            GameResultController.DestroyedTakenosNumber += 1;
+            GameResultController.DestroyedTakenokosNumber += 1;
 
             // フラグを変更する
             DestroyedFlag = true;
@@ -44,7 +44,7 @@ public class TakenokoDestroy : MonoBehaviour
 
             Destroy(gameObject, 1f);
 
-            GameResultController.DestroyedTakenosNumber += 1;
+            GameResultController.DestroyedTakenokosNumber += 1;
 
             DestroyedFlag = true;
         }
