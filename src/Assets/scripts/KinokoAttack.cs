@@ -29,8 +29,7 @@ public class KinokoAttack : MonoBehaviour
             kenCollider.enabled = true;
 
             // 衝突したオブジェクトからStatusを取得する
-            GameObject taking = col.gameObject;
-            takenokostatus = taking.GetComponent<CharaStatus>();
+            takenokostatus = col.gameObject.GetComponent<CharaStatus>();
 		}
 
 	}

@@ -60,8 +60,7 @@ public class KinokoDestroy : MonoBehaviour
         if (col.gameObject.tag == "hittakenoko")
         {
             // 攻撃したたけのこのStatusを取得する
-            GameObject taking = col.gameObject;
-            takenokostatus = taking.GetComponent<CharaStatus>();
+            takenokostatus = col.gameObject.GetComponent<CharaStatus>();
 
             // たけのこの攻撃力が自分の体力を減らす
             status.HP -= takenokostatus.Atk;

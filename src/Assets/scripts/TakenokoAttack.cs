@@ -32,9 +32,7 @@ public class TakenokoAttack : MonoBehaviour
 			kenCollider.enabled = true;
 
             // 衝突したオブジェクトからStatusを取得する
-            GameObject obj = col.gameObject;
-
-            kinokostatus = obj.GetComponent<CharaStatus>();
+            kinokostatus = col.gameObject.GetComponent<CharaStatus>();
 
 		}
 

@@ -56,9 +56,7 @@ public class TakenokoDestroy : MonoBehaviour
         if (col.gameObject.tag == "hitkinoko")
         {
             // 攻撃したきのこスクリプトを取得
-            GameObject obj = col.gameObject;
-
-            kinokostatus = obj.GetComponent<CharaStatus>();
+            kinokostatus = col.gameObject.GetComponent<CharaStatus>();
 
             // 体力を減らす
             status.HP -= kinokostatus.Atk;
